@@ -84,8 +84,9 @@ public static class Program{
 		float start = Level.Yaw(door), last = start;
 		for(int n = 0; n < frames; n++){
 			level.Frames(1);
-			turns += $" {Level.Yaw(door) - last:0.##}";
-			last = Level.Yaw(door);
+			float now = Level.Yaw(door);
+			turns += $" {now - last:0.##}";
+			last = now;
 		}
 		return $"{turns}, {last - start:0.##} in all";
 	}
