@@ -35,8 +35,9 @@ public class exitFadeScript : MonoBehaviour{
 	public virtual void OnGUI(){
 		if (trigger == 1){ // If the trigger is activated
 		// With fadeSpeed 0.5, alpha climbs from 0.02 to 1 in about two seconds, whatever the frame
-		// rate.
-		alpha = alpha + (fadeDir * fadeSpeed) * Time.deltaTime; // alpha increases
+		// rate: it steps once a frame, on the repaint, as OnGUI also runs for layout and input events.
+		if (Event.current.type == EventType.Repaint)
+			alpha = alpha + (fadeDir * fadeSpeed) * Time.deltaTime; // alpha increases
 		alpha = Mathf.Clamp01(alpha); // clamp alpha between 0 and 1
 		
 		print(alpha) ; // debug to check it works

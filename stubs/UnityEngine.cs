@@ -220,8 +220,15 @@ namespace UnityEngine{
 		public static List<(Rect position, Texture2D image, Color color, int depth)> drawn = new();
 
 		public static void DrawTexture(Rect position, Texture2D image){
-			drawn.Add((position, image, color, depth));
+			if(Event.current.type == EventType.Repaint) drawn.Add((position, image, color, depth));
 		}
+	}
+
+	public enum EventType{ Layout, Repaint }
+
+	public class Event{
+		public static Event current = new Event();
+		public EventType type;
 	}
 
 	public static class Screen{
@@ -296,7 +303,8 @@ namespace UnityEngine{
 		}
 
 		/// <summary>One frame of deltaTime seconds: Start once before a script's first Update, then
-		/// Update, coroutines and OnGUI, on the enabled scripts of active objects.</summary>
+		/// Update, coroutines and OnGUI (a layout event, then a repaint), on the enabled scripts of
+		/// active objects.</summary>
 		public static void Frame(float deltaTime){
 			Time.deltaTime = deltaTime;
 			GUI.drawn.Clear();
@@ -310,7 +318,10 @@ namespace UnityEngine{
 				r.wait -= deltaTime;
 				if(r.wait <= 0) Step(r);
 			}
-			foreach(var s in Scripts()) Call(s, "OnGUI");
+			foreach(var type in new[]{ EventType.Layout, EventType.Repaint }){
+				Event.current.type = type;
+				foreach(var s in Scripts()) Call(s, "OnGUI");
+			}
 		}
 	}
 }
