@@ -25,10 +25,9 @@ public class doorUnlockCueScript : MonoBehaviour{
 	}
 	
 	public virtual void Update(){
-	bool boo = true;
 		// Fires only once both pickups have been taken; openDoor keeps the sound and unlock from
 		// repeating.
-		if(item.gotPickedUp == boo && polaroid.gotPickedUp == boo && openDoor == 0){
+		if(item.gotPickedUp && polaroid.gotPickedUp && openDoor == 0){
 			audio.PlayOneShot(doorSound);
 			openDoor = 1;
 			door1UnlockTrue = 1;

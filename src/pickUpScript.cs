@@ -34,8 +34,7 @@ public class pickUpScript : MonoBehaviour{
 		
 	}
 	public virtual void Update(){
-		bool boo = true;
-		if(itemHeld == boo) // If the item is held by the player...
+		if(itemHeld) // If the item is held by the player...
 		heldObject.transform.Rotate(Input.GetAxis("Mouse Y") * sensitivityY, Input.GetAxis("Mouse X") * sensitivityX, 0); // ...allow it to rotate with mouse movement
 	}
 	
