@@ -1,7 +1,6 @@
 using UnityEngine;
 using System;
 using System.Collections;
-using System.Collections.Generic;
 
 [Serializable]
 public class exitFadeScript : MonoBehaviour{
@@ -41,10 +40,8 @@ public class exitFadeScript : MonoBehaviour{
 		alpha = Mathf.Clamp01(alpha); // clamp alpha between 0 and 1
 		
 		print(alpha) ; // debug to check it works
-		float fadeAlpha = alpha;
-		Color col;
-		col = GUI.color; // take the current GUI colour
-		col.a = fadeAlpha; // set the alpha of the texture
+		Color col = GUI.color; // take the current GUI colour
+		col.a = alpha; // set the alpha of the texture
 		 
 		GUI.color = col; // color texture to be transparent
 		// Lower depth draws on top, so -1000 keeps the fade texture over other GUI.
