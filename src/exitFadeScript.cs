@@ -14,9 +14,6 @@ public class exitFadeScript : MonoBehaviour{
 	private float alpha = 0.02f;	// Alpha value
 	private float fadeDir = 1;		// direction of the fade
 	
-	public exitFadeScript(){
-	}
-	
 	/// <summary>
 	/// Runs as a coroutine; the volume drops from 0.9 to 0.1 in half-second steps, about 4.5
 	/// seconds in all, and is never set to zero here.

@@ -22,8 +22,6 @@ public class pickUpScript : MonoBehaviour{
 	public int resize 				= 2;
 	public bool gotPickedUp;
 	
-	public pickUpScript(){
-	}	
 	public virtual void Start() {
 		hand = GameObject.FindWithTag("Player");
 		// Snapshot taken before any pickup so OnMouseUp can put the object back; changes made
