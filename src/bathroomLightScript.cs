@@ -48,7 +48,4 @@ public class bathroomLightScript : MonoBehaviour{
 			inside = 0;
 			audio.Stop();
 	}
-	
-	public virtual void Main(){
-	}
 }

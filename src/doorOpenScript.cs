@@ -35,7 +35,4 @@ public class doorOpenScript : MonoBehaviour{
 			audio.PlayOneShot(doorSound);
 		}
 	}
-	
-	public virtual void Main(){
-	}
 }

@@ -37,7 +37,4 @@ public class doorOpenScript2 : MonoBehaviour{
 			audio.PlayOneShot(doorSound);
 		}
 	}
-	
-	public virtual void Main(){
-	}
 }

@@ -41,7 +41,4 @@ public class doorUnlockCueScript : MonoBehaviour{
 			rotAmt -= 0.25f;
 		}
 	}
-	
-	public virtual void Main(){
-	}
 }

@@ -37,7 +37,4 @@ public class doorUnlockScript : MonoBehaviour{
 			door1UnlockTrue = 1;
 		}
 	}
-	
-	public virtual void Main(){
-	}
 }

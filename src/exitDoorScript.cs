@@ -34,7 +34,4 @@ public class exitDoorScript : MonoBehaviour{
 			shut = 1;
 		}
 	}
-	
-	public virtual void Main(){
-	}
 }

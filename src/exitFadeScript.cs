@@ -64,7 +64,4 @@ public class exitFadeScript : MonoBehaviour{
 	public virtual void Start(){
 	fadeOut(); // set the texture to fade out
 	}
-	
-	public virtual void Main(){
-	}
 }

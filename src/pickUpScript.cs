@@ -76,6 +76,4 @@ public class pickUpScript : MonoBehaviour{
 
 		itemHeld = false;												// resets the variable in the script so that it can be used again
 	}
-	public virtual void Main(){
-	}
 }

@@ -40,7 +40,4 @@ public class roomLightScript : MonoBehaviour{
 	public virtual void OnTriggerExit(){
 	inside = 0;
 	}
-	
-	public virtual void Main(){
-	}
 }

@@ -35,7 +35,4 @@ public class spotlightIntensityScript : MonoBehaviour{
 	public virtual void OnTriggerEnter(){
 	inside = 1;
 	}
-	
-	public virtual void Main(){
-	}
 }
